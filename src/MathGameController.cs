@@ -142,7 +142,8 @@ public class MathGameController : MonoBehaviour
 		
 		// numProblems includes the problem on screen. With problems = 10, the game ends when the
 		// 11th is generated, after the 10th correct answer.
-		if(UserStatus.gameType == UserStatus.GameTypes.Questions && session.numProblems > UserStatus.problems)
+		// session is null until the first game starts.
+		if(UserStatus.gameType == UserStatus.GameTypes.Questions && session != null && session.numProblems > UserStatus.problems)
 		{
 			// End here.
 			GameHelper.SendMessageToAll("OnAchievementStopRequested", null, SendMessageOptions.DontRequireReceiver);
