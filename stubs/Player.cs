@@ -153,10 +153,11 @@ namespace UnityEngine
 			bool print = true;
 			while (true) {
 				double now = clock.Elapsed.TotalSeconds;
+				string shown = scene;
 				List<string> drawn = Frame((float)(now - last));
 				last = now;
 				if (print && now >= waitUntil) {
-					Console.WriteLine("--- " + scene + " " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s");
+					Console.WriteLine("--- " + shown + " " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s");
 					foreach (string item in drawn) Console.WriteLine(item);
 					print = false;
 				}
