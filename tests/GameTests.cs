@@ -44,7 +44,6 @@ public class GameTests : Play
 		Step("key 9");
 		WaitFor("sound: wrong");
 		Assert.Equal("", display.answer);
-		Assert.True(Find<DataController>("ThinkGear").headsetData.attention != 50 || Wait(5) != null);
 
 		Assert.Contains("[Continue]", WaitFor("Finished!", 60));
 		Step("click Continue");
@@ -57,6 +56,8 @@ public class GameTests : Play
 		Assert.Equal(new[] { false, true, false, false }, session.problemEvents.Select(e => e.isCorrect));
 		Assert.InRange(session.thinkGearEvents.Length, 58, 60);
 		Assert.Equal(2, session.thinkGearEvents[1].eventTime, 0.2);
+		// Demo mode makes a new attention value each second.
+		Assert.True(session.thinkGearEvents.Select(e => e.attention).Distinct().Count() > 1);
 	}
 
 	[Fact]
