@@ -151,14 +151,18 @@ namespace UnityEngine
 			Stopwatch clock = Stopwatch.StartNew();
 			double last = 0, waitUntil = 0;
 			bool print = true;
+			List<string> sounds = new List<string>();
 			while (true) {
 				double now = clock.Elapsed.TotalSeconds;
 				string shown = scene;
 				List<string> drawn = Frame((float)(now - last));
 				last = now;
+				// A sound lasts past its frame, so one played in a frame not printed shows in the next.
+				sounds.AddRange(drawn.Where(item => item.StartsWith("sound: ")));
 				if (print && now >= waitUntil) {
 					Console.WriteLine("--- " + shown + " " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s");
-					foreach (string item in drawn) Console.WriteLine(item);
+					foreach (string item in sounds.Concat(drawn.Where(item => !item.StartsWith("sound: ")))) Console.WriteLine(item);
+					sounds.Clear();
 					print = false;
 				}
 				string command;
