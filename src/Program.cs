@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Linq;
 
 /// <summary>
 /// The start: registers the scenes, creates the objects that live across them, opens MainMenu or
@@ -27,9 +28,8 @@ public static class Program
 		dataLogger.AddComponent<TrainerDatabase>();
 		dataLogger.AddComponent<PreserveOnReload>();
 		// The panel keeps itself across scenes.
-		new GameObject("Connection Panel").AddComponent<SignalQualityMeter>().signalTextures = new Texture2D[] {
-			new Texture2D(32, 32) { name = "signal 0" }, new Texture2D(32, 32) { name = "signal 1" }, new Texture2D(32, 32) { name = "signal 2" },
-			new Texture2D(32, 32) { name = "signal 3" }, new Texture2D(32, 32) { name = "signal 4" }, new Texture2D(32, 32) { name = "signal 5" } };
+		new GameObject("Connection Panel").AddComponent<SignalQualityMeter>().signalTextures =
+			Enumerable.Range(0, 6).Select(level => SceneBuilder.Blank("signal " + level, 32, 32)).ToArray();
 
 		Player.Load(scene);
 	}

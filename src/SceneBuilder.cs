@@ -77,7 +77,7 @@ public static class SceneBuilder
 		return display;
 	}
 
-	static Texture2D Blank (string name, int width, int height)
+	public static Texture2D Blank (string name, int width, int height)
 	{
 		return new Texture2D(width, height) { name = name };
 	}
