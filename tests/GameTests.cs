@@ -10,7 +10,9 @@ public class GameTests : Play
 	public void StartOpensMainMenuWithThePanelDisconnectedAfterTheScan()
 	{
 		Open("MainMenu");
-		List<string> screen = WaitFor("[Connect]");
+		WaitFor("[Connect]");
+		// Each script's GUI depth is known after its first OnGUI.
+		List<string> screen = Frame();
 		Assert.Contains("banner", screen);
 		Assert.Contains("[ ] Demo mode", screen);
 		Assert.StartsWith("background", screen[0]);

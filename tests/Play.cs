@@ -16,6 +16,8 @@ public abstract class Play : IDisposable
 {
 	// The shipped settings, restored after each test.
 	static Dictionary<FieldInfo, object> settings = typeof(UserStatus).GetFields().ToDictionary(f => f, f => f.GetValue(null));
+	// Takes the snapshot before the first test, not at the first Dispose.
+	static Play() { }
 	protected string data = Directory.CreateTempSubdirectory().FullName;
 	// Serial ports run in real time; the rest steps 0.1 s frames at once.
 	protected bool realTime;
