@@ -51,8 +51,8 @@ public class MathGameController : MonoBehaviour
 		normalizedAttention = normalizedAttention * normalizedAttention; // quadratic easing
 		
 		for(int i = 0; i <= 9; i++) {
-			// Top-row and keypad digits both count.
-			if(Input.GetKeyDown(i.ToString()) || Input.GetKeyDown("["+i+"]"))
+			// Top-row and keypad digits both count, once the game runs.
+			if(gameState == (int)GameRunner.GameStates.Game && (Input.GetKeyDown(i.ToString()) || Input.GetKeyDown("["+i+"]")))
 				AddDigit(i);
 		}
 		if(Input.GetKeyDown("backspace"))

@@ -184,11 +184,12 @@ public class SignalQualityMeter : MonoBehaviour {
 			        GUILayout.Label("Config Byte");
 			        GUILayout.Space(5);
 			        GUILayout.Label("0x");
-			  	    // Hex digits without the 0x prefix, e.g. "02" parses to 2. Byte.Parse throws
-			  	    // on empty or non-hex text and on values above FF.
+			  	    // Hex digits without the 0x prefix, e.g. "02" parses to 2. Empty or non-hex text
+			  	    // and values above FF send nothing.
 			  	    configByte = GUILayout.TextField(configByte, 3, GUILayout.Width(25) );
-					if (GUILayout.Button("Send")) {
-						GameHelper.SendMessageToAll("OnTransmitByte", Byte.Parse(configByte,System.Globalization.NumberStyles.AllowHexSpecifier), SendMessageOptions.DontRequireReceiver);
+					Byte value;
+					if (GUILayout.Button("Send") && Byte.TryParse(configByte, System.Globalization.NumberStyles.AllowHexSpecifier, null, out value)) {
+						GameHelper.SendMessageToAll("OnTransmitByte", value, SendMessageOptions.DontRequireReceiver);
 					}
 					GUILayout.Space(15);
 			        GUILayout.EndHorizontal();

@@ -53,13 +53,19 @@ public class StatisticsController : UnityEngine.MonoBehaviour
 
 	public virtual bool IsComplete()
 	{
-		return !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(sessionFinish, 0);
+		// An end time never recorded is stored as 0, which loads as file time 0.
+		return !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(sessionFinish, System.DateTime.FromFileTime(0));
 	}
 
 	public virtual void DeleteCurrentSession()
 	{
 		trainerDB.DeleteSession(sessionID);
-		// Reloads whatever session now sits at the same offset in the shortened list.
+		// Reloads whatever session now sits at the same offset in the shortened list, the new
+		// oldest when the oldest was deleted, or none when the list is empty.
+		IsEmpty = trainerDB.sessionIDs.Count == 0;
+		if (IsEmpty)
+			return;
+		offset = System.Math.Min(offset, trainerDB.sessionIDs.Count - 1);
 		LoadWithOffset(offset);
 	}
 

@@ -28,6 +28,8 @@ public class GameTests : Play
 		WaitFor("[Connect]");
 		Step("click Start");
 		WaitFor("Please connect your headset");
+		// A digit before the game is no answer.
+		Step("key 5");
 		Step("click Demo mode");
 		Step("click Connect");
 		Assert.Contains("Starting in 3", WaitFor("Starting in"));

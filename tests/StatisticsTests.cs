@@ -104,5 +104,21 @@ public class StatisticsTests : Play
 		Assert.False(File.Exists(Path.Combine(data, "sessions", "3.json")));
 		Assert.Equal(2, controller.sessionID);
 		Assert.Contains("2 found", Frame());
+		// Deleting the oldest shows the one after it; deleting the last leaves no data.
+		Step("click First");
+		controller.DeleteCurrentSession();
+		Assert.Equal(2, controller.sessionID);
+		controller.DeleteCurrentSession();
+		Assert.Contains("No data yet: play a game first.", Frame());
+	}
+
+	[Fact]
+	public void ASessionWithNoEndTimeIsIncomplete()
+	{
+		OpenWithSessions();
+		Assert.True(controller.IsComplete());
+		Find<TrainerDatabase>("DataLogger").WriteSession(new TrainerSession(4, DateTime.Now.ToFileTime()));
+		controller.LoadMostRecent();
+		Assert.False(controller.IsComplete());
 	}
 }
