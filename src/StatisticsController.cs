@@ -54,7 +54,7 @@ public class StatisticsController : UnityEngine.MonoBehaviour
 	public virtual bool IsComplete()
 	{
 		// An end time never recorded is stored as 0, which loads as file time 0.
-		return !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(sessionFinish, System.DateTime.FromFileTime(0));
+		return sessionFinish != System.DateTime.FromFileTime(0);
 	}
 
 	public virtual void DeleteCurrentSession()
@@ -72,14 +72,14 @@ public class StatisticsController : UnityEngine.MonoBehaviour
 	public virtual void LoadPrevious()
 	{
 		// Stepping back stops at the first entry so the index stays inside sessionIDs.
-		offset = (int)UnityEngine.Mathf.Clamp((float)offset + 1, 0, (float)(trainerDB.sessionIDs.Count - 1));
+		offset = UnityEngine.Mathf.Clamp(offset + 1, 0, trainerDB.sessionIDs.Count - 1);
 		LoadWithOffset(offset);
 	}
 
 	public virtual void LoadNext()
 	{
 		// Only a floor is needed here because this step only lowers the offset.
-		offset = (int)UnityEngine.Mathf.Clamp((float)offset - 1, 0, float.PositiveInfinity);
+		offset = (int)UnityEngine.Mathf.Clamp(offset - 1, 0, float.PositiveInfinity);
 		LoadWithOffset(offset);
 	}
 
@@ -115,22 +115,21 @@ public class StatisticsController : UnityEngine.MonoBehaviour
 		incorrect = session.numIncorrect;
 		numProblems = session.numProblems;
 		// Stored times are Windows file times, and FromFileTime converts them to local time.
-		sessionStart = System.DateTime.FromFileTime((long)session.startedAt);
-		sessionFinish = System.DateTime.FromFileTime((long)session.endedAt);
+		sessionStart = System.DateTime.FromFileTime(session.startedAt);
+		sessionFinish = System.DateTime.FromFileTime(session.endedAt);
 		// Session length is in whole seconds.
-		sessionLength = UnityEngine.Mathf.Round((float)this.sessionFinish.Subtract(this.sessionStart).TotalSeconds);
+		sessionLength = UnityEngine.Mathf.Round((float)sessionFinish.Subtract(sessionStart).TotalSeconds);
 		problemEvents = session.problemEvents;
 		eSenseValues = new float[session.thinkGearEvents.Length];
 		float totalAttention = 0;
-		int i = default(int);
-		for (i = 0; i < session.thinkGearEvents.Length; i++)
+		for (int i = 0; i < session.thinkGearEvents.Length; i++)
 		{
 			eSenseValues[i] = session.thinkGearEvents[i].attention;
 			totalAttention += eSenseValues[i];
 		}
 		// With no attention readings the average is taken as 100, the highest value this allows,
 		// so the score gets the smallest attention factor.
-		averageAttention = ((int)(session.thinkGearEvents.Length <= 0 ? 100 : totalAttention / session.thinkGearEvents.Length));
+		averageAttention = (int)(session.thinkGearEvents.Length <= 0 ? 100 : totalAttention / session.thinkGearEvents.Length);
 		// Integer arithmetic throughout. Example: correct 10, attention 60 gives 100 * (100 - 30)
 		// / 50 = 140; attention 100 gives 100.
 		score = (correct * correct * (100 - (averageAttention / 2))) / 50;

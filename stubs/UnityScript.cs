@@ -1,5 +1,4 @@
-// Stand-ins for UnityScript.Lang.Array and Boo.Lang.Runtime.RuntimeServices, the script runtimes
-// that the converted scripts still call; Boo.Lang is not served by NuGet.
+// Stand-in for UnityScript.Lang.Array, the script runtime's list that the game still uses.
 using System;
 using System.Collections.Generic;
 
@@ -17,26 +16,6 @@ namespace UnityScript.Lang
 			System.Array result = System.Array.CreateInstance(type, items.Count);
 			for (int i = 0; i < items.Count; i++) result.SetValue(items[i], i);
 			return result;
-		}
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		// Numbers compare by value whatever their types; anything else by Equals.
-		public static bool EqualityOperator(object lhs, object rhs)
-		{
-			if (lhs == null || rhs == null) return lhs == rhs;
-			if (IsNumber(lhs) && IsNumber(rhs)) return Convert.ToDouble(lhs) == Convert.ToDouble(rhs);
-			return lhs.Equals(rhs);
-		}
-
-		static bool IsNumber(object value)
-		{
-			TypeCode code = Type.GetTypeCode(value.GetType());
-			return code >= TypeCode.SByte && code <= TypeCode.Decimal;
 		}
 	}
 }
