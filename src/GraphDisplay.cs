@@ -55,7 +55,7 @@ public class GraphDisplay : MonoBehaviour {
 	
 	public virtual void  Update (){
 		// Width is split into Length-1 intervals, e.g. 600 px with 61 values gives 10 px.
-		float spacing = (position.width+0)/(checked(dataValues.Length-1));
+		float spacing = position.width/(dataValues.Length-1);
 		
 		testTime = stats.controller.sessionLength;
 		
@@ -63,7 +63,7 @@ public class GraphDisplay : MonoBehaviour {
 		for (int i = 0; i < dataValues.Length; ++i) {
 			// GUI y runs top-down and screen y bottom-up, so y is flipped. Values are scaled by
 			// maxValue; z is the distance 5 from the camera.
-			Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(position.x+0 + spacing*i, Screen.height-position.y-position.height + dataValues[i]/maxValue*position.height, 5));
+			Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(position.x + spacing*i, Screen.height-position.y-position.height + dataValues[i]/maxValue*position.height, 5));
 			line.SetPosition(i, pos);
 		}
 		
