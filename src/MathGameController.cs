@@ -256,9 +256,9 @@ public class MathGameController : MonoBehaviour
 		if(string.IsNullOrEmpty(enteredAnswer))
 			return;
 		// Drops the last digit arithmetically: "123" becomes "12", and "5" becomes empty.
-		int stringNum = System.Convert.ToInt32(enteredAnswer);
-		stringNum = stringNum / 10;
-		enteredAnswer = (stringNum != 0) ? stringNum.ToString() : string.Empty;
+		int answerNumber = System.Convert.ToInt32(enteredAnswer);
+		answerNumber = answerNumber / 10;
+		enteredAnswer = (answerNumber != 0) ? answerNumber.ToString() : string.Empty;
 	}
 	
 	public virtual void AddDigit (int i)
